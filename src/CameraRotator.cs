@@ -23,12 +23,11 @@ public class CameraRotator : MonoBehaviour
         switch (mode)
         {
             case 1:
-                // It rotates about the local Z axis but tests euler x; this only works if those
-                // axes line up in the scene.
+                // It rotates about the local Z axis, so it tests euler z.
                 transform.Rotate(vec, -Speed*Time.deltaTime);
                 // Negative angles read as values near 360, so tilting Angle degrees down reads as
                 // below 360 - Angle.
-                if (transform.rotation.eulerAngles.x < 360.0f - Angle)
+                if (transform.rotation.eulerAngles.z < 360.0f - Angle)
                 {
                     mode = 2;
                 }
@@ -36,9 +35,9 @@ public class CameraRotator : MonoBehaviour
             case 2:
                 transform.Rotate(vec, Speed * Time.deltaTime);
                 // Values under 180 mean the tilt has crossed to the positive side.
-                if (transform.rotation.eulerAngles.x < 180.0f)
+                if (transform.rotation.eulerAngles.z < 180.0f)
                 {
-                    if (transform.rotation.eulerAngles.x > Angle)
+                    if (transform.rotation.eulerAngles.z > Angle)
                     {
                         mode = 3;
                     }
@@ -47,7 +46,7 @@ public class CameraRotator : MonoBehaviour
             case 3:
                 // Rotation continues until the angle wraps past zero into the upper range, then it
                 // stops.
-                if (transform.rotation.eulerAngles.x > 0.0f && transform.rotation.eulerAngles.x < 180.0f)
+                if (transform.rotation.eulerAngles.z > 0.0f && transform.rotation.eulerAngles.z < 180.0f)
                 {
                     transform.Rotate(vec, -Speed*Time.deltaTime);
                 }

@@ -20,6 +20,7 @@ public class Collectioner : MonoBehaviour
     {
         if (ShowInfo)
         {
+            Debug.Log(CurrentCount + " of " + TotalCount);
         }
         // The state check stops OnWon from firing again every frame once the level is already won.
         if (CurrentCount >= TotalCount && NGameMenu.Instance.State != NGameMenu.NGameMenuState.Win)

@@ -1,0 +1,4 @@
+public class UserSettings
+{
+    public static bool SoundEnabled = true;
+}
