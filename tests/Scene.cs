@@ -1,4 +1,8 @@
-using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +17,37 @@ public abstract class Scene
         PlayerLoop.Clear();
         GUI.tap = null;
         UserSettings.SoundEnabled = true;
+    }
+
+    // Runs the calling test again with the engine and the game loaded afresh, so that static
+    // constructors run again; true in the first run, which has nothing left to do.
+    protected bool RunFresh([CallerMemberName] string test = null)
+    {
+        if (AssemblyLoadContext.GetLoadContext(GetType().Assembly) != AssemblyLoadContext.Default)
+        {
+            return false;
+        }
+        var context = new FreshContext();
+        Assembly tests = context.LoadFromAssemblyPath(GetType().Assembly.Location);
+        object fresh = tests.CreateInstance(GetType().FullName);
+        try
+        {
+            fresh.GetType().GetMethod(test).Invoke(fresh, null);
+        }
+        catch (TargetInvocationException e)
+        {
+            ExceptionDispatchInfo.Throw(e.InnerException);
+        }
+        return true;
+    }
+
+    class FreshContext : AssemblyLoadContext
+    {
+        protected override Assembly Load(AssemblyName name)
+        {
+            string path = Path.Combine(Path.GetDirectoryName(typeof(Scene).Assembly.Location), name.Name + ".dll");
+            return name.Name == "Game" || name.Name == "UnityEngine" ? LoadFromAssemblyPath(path) : null;
+        }
     }
 
     protected static NGameMenu Menu()
