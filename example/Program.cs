@@ -24,6 +24,10 @@ public static class Program
         var menu = new GameObject("Menu");
         var user = new GameObject("User");
         var banner = new GameObject("Banner");
+        foreach (GameObject widget in new[] { menu, user, banner })
+        {
+            widget.transform.parent = uiRoot.transform;
+        }
         var bannerSetup = Add<BannerSetup>(uiRoot);
         bannerSetup.uiRoot = Add<UIRoot>(uiRoot);
         bannerSetup.uiRoot.manualHeight = 720;

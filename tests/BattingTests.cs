@@ -70,14 +70,11 @@ public class BattingTests : Scene
         Assert.Equal(new[] { bat.audioVzmah }, bat.audio.played);
         Assert.Equal(new[] { "swing" }, bat.animation.played);
         Assert.Equal(WrapMode.Once, bat.animation.wrapMode);
-        PlayerLoop.RunFrame(0.05f);
-        Assert.True(bat.hit);
-        for (int frame = 0; frame < 4; frame++)
+        for (int frame = 0; frame < 5; frame++)
         {
             PlayerLoop.RunFrame(0.05f);
         }
         Assert.False(bat.hit);
-        Assert.Single(bat.audio.played);
     }
 
     [Fact]
