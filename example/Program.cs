@@ -8,11 +8,6 @@ public static class Program
 {
     const float Step = 0.02f;
 
-    static T Add<T>(GameObject go) where T : Component
-    {
-        return go.AddComponent<T>();
-    }
-
     static bool Reaches(float age, float time)
     {
         return age >= time && age < time + Step;
@@ -28,47 +23,47 @@ public static class Program
         {
             widget.transform.parent = uiRoot.transform;
         }
-        var bannerSetup = Add<BannerSetup>(uiRoot);
-        bannerSetup.uiRoot = Add<UIRoot>(uiRoot);
+        var bannerSetup = uiRoot.AddComponent<BannerSetup>();
+        bannerSetup.uiRoot = uiRoot.AddComponent<UIRoot>();
         bannerSetup.uiRoot.manualHeight = 720;
-        bannerSetup.menuWidget = Add<UIWidget>(menu);
-        bannerSetup.userWidget = Add<UIWidget>(user);
-        bannerSetup.bannerWidget = Add<UIWidget>(banner);
-        Add<NGameMenu>(menu);
-        Add<AudioSource>(menu);
-        Add<SoundPlayer>(menu).Clips = new[] { new AudioClip { name = "win" } };
-        Add<NoSleep>(new GameObject("Camera"));
+        bannerSetup.menuWidget = menu.AddComponent<UIWidget>();
+        bannerSetup.userWidget = user.AddComponent<UIWidget>();
+        bannerSetup.bannerWidget = banner.AddComponent<UIWidget>();
+        menu.AddComponent<NGameMenu>();
+        menu.AddComponent<AudioSource>();
+        menu.AddComponent<SoundPlayer>().Clips = new[] { new AudioClip { name = "win" } };
+        new GameObject("Camera").AddComponent<NoSleep>();
 
         GameObject ball = GameObject.Prefab("Ball");
         ball.tag = "Strela";
-        Add<Rigidbody>(ball).useGravity = false;
-        Add<Collider>(ball);
-        Add<bullet>(ball).liveTime = 2;
-        var machine = Add<ballvistrel>(new GameObject("Pitching machine"));
+        ball.AddComponent<Rigidbody>().useGravity = false;
+        ball.AddComponent<Collider>();
+        ball.AddComponent<bullet>().liveTime = 2;
+        var machine = new GameObject("Pitching machine").AddComponent<ballvistrel>();
         machine.bulletPrefab = ball;
         machine.fireForce = 20;
 
         var batter = new GameObject("Batter");
-        Add<Animation>(batter);
-        Add<AudioSource>(batter);
-        var bat = Add<ballhit>(batter);
+        batter.AddComponent<Animation>();
+        batter.AddComponent<AudioSource>();
+        var bat = batter.AddComponent<ballhit>();
         bat.baseballer = batter;
         bat.animhit = new AnimationClip { name = "hit" };
         bat.audioVzmah = new AudioClip { name = "swing" };
         bat.SweepTexture = new Texture2D();
 
         var hitZone = new GameObject("Hit zone");
-        Add<AudioSource>(hitZone);
-        var zone = Add<zonalogic>(hitZone);
+        hitZone.AddComponent<AudioSource>();
+        var zone = hitZone.AddComponent<zonalogic>();
         zone.mayRehit = bat;
         zone.audiohit = new AudioClip { name = "hit" };
         var scoreZone = new GameObject("Score zone");
-        var score = Add<ScoreCol>(scoreZone);
-        score.scoreLab = Add<UILabel>(scoreZone);
+        var score = scoreZone.AddComponent<ScoreCol>();
+        score.scoreLab = scoreZone.AddComponent<UILabel>();
         var missZone = new GameObject("Miss zone");
-        Add<AudioSource>(missZone);
-        var miss = Add<promah>(missZone);
-        miss.missLabel = Add<UILabel>(missZone);
+        missZone.AddComponent<AudioSource>();
+        var miss = missZone.AddComponent<promah>();
+        miss.missLabel = missZone.AddComponent<UILabel>();
         miss.audiopromah = new AudioClip { name = "miss" };
 
         PlayerLoop.RunFrame(Step);
