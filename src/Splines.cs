@@ -12,6 +12,7 @@ public class SplineMove:MonoBehaviour
     public Bezier3 curve;
     private float timer = 0;
     private bool isPreviewEnabled;
+    private bool isPreviewLaid;
     public GameObject spherePrefab;
     public bool displayPreview;
     GameObject[] spheres;
@@ -79,14 +80,14 @@ public class SplineMove:MonoBehaviour
         }
         if (isPreviewEnabled)
         {
-            if (targetPos != targetLastPosition)
+            // The spheres are laid when the preview is shown and again whenever the target moves.
+            if (targetPos != targetLastPosition || !isPreviewLaid)
             {
+                isPreviewLaid = true;
                 for (var i = 0; i < spheres.Length; i++)
                 {
-                    // Integer division: with 40 spheres the step is 0.1/4 = 0.025, so t runs
-                    // 0..0.975. With fewer than 10 spheres the divisor is 0 and t becomes infinite
-                    // or NaN.
-                    spheres[i].transform.position = curve.GetPoint(i * 0.1f / (spheres.Length / 10));
+                    // With 40 spheres the step is 0.1/4 = 0.025, so t runs 0..0.975.
+                    spheres[i].transform.position = curve.GetPoint(i * 0.1f / (spheres.Length / 10f));
                 }        
             }
             // targetLastPosition only advances while the preview is on, so otherwise changeBezier
@@ -133,6 +134,7 @@ public class SplineMove:MonoBehaviour
         // HidePreview requires spheres to exist; it throws if it is called before any preview was
         // created.
         isPreviewEnabled = false;
+        isPreviewLaid = false;
         for (int i = 0; i < spheres.Length; i++)
         {
             spheres[i].transform.position = new Vector3(-9999, -9999, -9999);

@@ -26,7 +26,10 @@ public class ballhit : MonoBehaviour
 	    if (nachhit)
 	    {
 	        nachhit = false;
-	        audio.PlayOneShot(audioVzmah);
+	        if (UserSettings.SoundEnabled)
+	        {
+	            audio.PlayOneShot(audioVzmah);
+	        }
             hit = true;
 	        baseballer.animation.wrapMode = WrapMode.Once;
 	        baseballer.animation.Play(animhit.name);

@@ -58,9 +58,9 @@ public class zonalogic : MonoBehaviour
     {
         // Sets vhod for any collider, before the tag is checked.
         vhod = true;
-        // The impulse repeats on every physics step the ball stays inside while the hit window
-        // lasts, so the force accumulates.
-        if (col.transform.tag == "Strela" && mayRehit.hit)
+        // A ball still inside when the hit window opens is hit back once; one already hit back
+        // has gravity on.
+        if (col.transform.tag == "Strela" && mayRehit.hit && !col.rigidbody.useGravity)
         {
             Quaternion newStrAngle = Quaternion.Euler(col.transform.eulerAngles.x + newx, col.transform.eulerAngles.y + newy, col.transform.eulerAngles.z);
             col.transform.rotation = newStrAngle;

@@ -111,6 +111,8 @@ public class BattingTests : Scene
         Assert.True(ball.rigidbody.useGravity);
         float force = ball.rigidbody.velocity.magnitude;
         Assert.InRange(force, 50, 90);
+        zone.gameObject.SendMessage("OnTriggerStay", ball.GetComponent<Collider>());
+        Assert.Equal(force, ball.rigidbody.velocity.magnitude, 3);
         Near(ball.transform.right * force, ball.rigidbody.velocity);
         Assert.InRange(ball.transform.right.x, System.Math.Cos(5 * System.Math.PI / 180) - 1e-4, 1);
         Assert.Equal(new[] { zone.audiohit }, zone.audio.played);

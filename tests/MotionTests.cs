@@ -72,23 +72,25 @@ public class MotionTests : Scene
         mover.target = new GameObject("Target").transform;
         mover.target.localPosition = new Vector3(10, 0, 0);
         mover.spherePrefab = sphere;
-        mover.SpheresCount = 10;
+        mover.SpheresCount = 4;
         mover.displayPreview = true;
         PlayerLoop.RunFrame(0.02f);
         Near(Vector3.zero, mover.curve.GetPoint(0));
         Near(new Vector3(5, 2.5f, 0), mover.curve.GetPoint(0.5f));
         Near(new Vector3(10, 0, 0), mover.curve.GetPoint(1));
         GameObject[] spheres = GameObject.FindGameObjectsWithTag("Sphere");
-        Assert.Equal(10, spheres.Length);
-        Near(new Vector3(-9999, -9999, -9999), spheres[5].transform.position);
+        Assert.Equal(4, spheres.Length);
+        Near(new Vector3(-9999, -9999, -9999), spheres[2].transform.position);
 
         mover.ShowPreview();
+        PlayerLoop.RunFrame(0.02f);
+        Near(mover.curve.GetPoint(0.5f), spheres[2].transform.position);
         mover.target.localPosition = new Vector3(0, 0, 20);
         PlayerLoop.RunFrame(0.02f);
         Near(new Vector3(0, 0, 20), mover.curve.GetPoint(1));
-        Near(mover.curve.GetPoint(0.5f), spheres[5].transform.position);
+        Near(mover.curve.GetPoint(0.5f), spheres[2].transform.position);
         mover.HidePreview();
-        Near(new Vector3(-9999, -9999, -9999), spheres[5].transform.position);
+        Near(new Vector3(-9999, -9999, -9999), spheres[2].transform.position);
 
         Application.loadedLevel = 5;
         var later = new GameObject("Mover").AddComponent<SplineMove>();
@@ -96,7 +98,7 @@ public class MotionTests : Scene
         later.displayPreview = true;
         PlayerLoop.RunFrame(0.02f);
         Application.loadedLevel = 0;
-        Assert.Equal(50, GameObject.FindGameObjectsWithTag("Sphere").Length);
+        Assert.Equal(44, GameObject.FindGameObjectsWithTag("Sphere").Length);
     }
 
     [Fact]
