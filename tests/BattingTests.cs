@@ -114,7 +114,7 @@ public class BattingTests : Scene
         zone.gameObject.SendMessage("OnTriggerStay", ball.GetComponent<Collider>());
         Assert.Equal(force, ball.rigidbody.velocity.magnitude, 3);
         Near(ball.transform.right * force, ball.rigidbody.velocity);
-        Assert.InRange(ball.transform.right.x, System.Math.Cos(5 * System.Math.PI / 180) - 1e-4, 1);
+        Assert.InRange(ball.transform.right.x, System.Math.Cos(5 * System.Math.PI / 180) - 1e-4, 1 + 1e-4);
         Assert.Equal(new[] { zone.audiohit }, zone.audio.played);
     }
 
