@@ -162,7 +162,7 @@ public class Bezier3
         float nn = n * n;
         float tn = 2 * t * n;
         float tt = t * t;
-        return new Vector3((float)(a.x * nn + b.x * tn + c.x * tt), (float)(a.y * nn + b.y * tn + c.y * tt), (float)(a.z * nn + b.z * tn + c.z * tt));
+        return new Vector3(a.x * nn + b.x * tn + c.x * tt, a.y * nn + b.y * tn + c.y * tt, a.z * nn + b.z * tn + c.z * tt);
     }
 
     

@@ -5,7 +5,7 @@ public class NoSleep : MonoBehaviour
     void Awake()
     {
         // Keeps the device screen from dimming during play, for the whole app lifetime.
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
     // Use this for initialization
