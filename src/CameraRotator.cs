@@ -17,7 +17,7 @@ public class CameraRotator : MonoBehaviour
         {
             return;
         }
-        var vec = new Vector3(0, 0, 1);
+        var vec = Vector3.forward;
 
         // Modes: 1 tilts negative, 2 swings positive past Angle, 3 returns to zero, and 4 stops.
         switch (mode)
