@@ -108,10 +108,10 @@ public class SplineMove:MonoBehaviour
         // Size is measured from this object, not from startPos, so the apex height depends on
         // where the script sits.
         Vector3 size = targetPos - transform.position;
-        Vector3 ms = Vector3.MoveTowards(transform.position, targetPos, size.magnitude / 2);
+        Vector3 midpoint = Vector3.MoveTowards(transform.position, targetPos, size.magnitude / 2);
         // The control point sits at the horizontal midpoint, raised by half the distance. Example:
         // a target 10 units away gives an apex control 5 units up.
-        center = ms + Vector3.up * size.magnitude / 2;
+        center = midpoint + Vector3.up * size.magnitude / 2;
         curve = new Bezier3(startPos, center, targetPos);
     }
 
