@@ -42,7 +42,7 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
-        public Vector3 forward { get { return rotation * new Vector3(0, 0, 1); } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * new Vector3(1, 0, 0); } }
         public Vector3 up { get { return rotation * Vector3.up; } }
 
